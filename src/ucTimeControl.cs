@@ -603,6 +603,7 @@ namespace Zaltevo.EasyView.Controls
             ucBlockCollection1.MinTimeInterval = new TimeSpan(0, 0, 0);
             ucBlockCollection1.MaxTimeInterval = new TimeSpan(23, 59, 59);
             m_TimeInterval = new TimeSpan(ucBlockCollection1.MaxTimeInterval.Ticks - ucBlockCollection1.MinTimeInterval.Ticks);
+            ucBlockCollection1.RefreshControls();
             // Until this flag is set EnabledChanged does nothing, since the default colours are
             // not yet captured.
             m_IsLoaded = true;
