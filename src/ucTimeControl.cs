@@ -236,8 +236,8 @@ namespace Zaltevo.EasyView.Controls
                     // SetTimeMarker divides by it on the next line.
                     m_TimeInterval = new TimeSpan(ucBlockCollection1.MaxTimeInterval.Ticks - ucBlockCollection1.MinTimeInterval.Ticks);
                     // Re-applying the current time repositions the marker for the new scale.
-                    SetTimeMarker = m_TimeAtMarker;
                     ucBlockCollection1.RefreshControls();
+                    SetTimeMarker = m_TimeAtMarker;
                 }
                 else
                 {
@@ -246,8 +246,8 @@ namespace Zaltevo.EasyView.Controls
                     ucBlockCollection1.MaxTimeInterval = new TimeSpan(23, 59, 59);
                     m_TimeInterval = new TimeSpan(ucBlockCollection1.MaxTimeInterval.Ticks - ucBlockCollection1.MinTimeInterval.Ticks);
 
-                    SetTimeMarker = m_TimeAtMarker;
                     ucBlockCollection1.RefreshControls();
+                    SetTimeMarker = m_TimeAtMarker;
                 }
             }
             get
@@ -425,7 +425,7 @@ namespace Zaltevo.EasyView.Controls
                 // plus the range start, e.g. x = 174 on a 349 pixel one-hour strip from 14:00
                 // gives about 14:29:54.
                 TimeSpan ts = new TimeSpan((X - ucBlockCollection1.Location.X) * ucBlockCollection1.TimeRange.Ticks / ucBlockCollection1.Width + ucBlockCollection1.MinTimeInterval.Ticks);
-                if (ts.Ticks > DateTime.MinValue.Ticks && ts.Ticks < DateTime.MaxValue.Ticks)
+                if (ts.Ticks >= DateTime.MinValue.Ticks && ts.Ticks < DateTime.MaxValue.Ticks)
                 {
                     // A null time means the position came from the mouse, so the marker time is
                     // taken from the pixel; a supplied time is kept as set, avoiding rounding
@@ -489,10 +489,10 @@ namespace Zaltevo.EasyView.Controls
                     mouseLeave.Invoke(sender, e);
                 return;
             }
-            // m_MouseLeave is never cleared here, so after one leave every later move also raises
-            // mouseEnter.
+            // The first move back inside after a leave raises mouseEnter once.
             if (m_MouseLeave)
             {
+                m_MouseLeave = false;
                 if (mouseEnter != null)
                     mouseEnter.Invoke(sender, e);
             }
@@ -528,11 +528,11 @@ namespace Zaltevo.EasyView.Controls
                     ucBlockCollection1.MaxTimeInterval = new TimeSpan(23, 59, 59);
                     m_TimeInterval = new TimeSpan(ucBlockCollection1.MaxTimeInterval.Ticks - ucBlockCollection1.MinTimeInterval.Ticks);
 
-                    SetTimeMarker = m_TimeAtMarker;
-                    ucBlockCollection1.RefreshControls();
-                    // The flag is changed after SetTimeMarker, so DrawTicks during that redraw
-                    // still uses the previous zoom's tick count.
+                    // The flag is changed before SetTimeMarker, so DrawTicks during that redraw
+                    // uses the new zoom's tick count.
                     m_TimeZoom = false;
+                    ucBlockCollection1.RefreshControls();
+                    SetTimeMarker = m_TimeAtMarker;
                 }
                 else
                 {
@@ -542,9 +542,9 @@ namespace Zaltevo.EasyView.Controls
                     ucBlockCollection1.MaxTimeInterval = new TimeSpan((m_TimeAtMarker.Hours + 1) % 24, 0, 0);
 
                     m_TimeInterval = new TimeSpan(ucBlockCollection1.MaxTimeInterval.Ticks - ucBlockCollection1.MinTimeInterval.Ticks);
-                    SetTimeMarker = m_TimeAtMarker;
-                    ucBlockCollection1.RefreshControls();
                     m_TimeZoom = true;
+                    ucBlockCollection1.RefreshControls();
+                    SetTimeMarker = m_TimeAtMarker;
                 }
             }
         }
@@ -707,10 +707,11 @@ namespace Zaltevo.EasyView.Controls
         /// <param name="End">Block ending Point</param>
         public BlockMarker(Pen BlockPen, Point Start, Point End)
         {
-            // A new pen is built from the given pen's colour and dash style, so the marker keeps
-            // those even if the caller's pen is changed or disposed; width is not copied.
+            // A new pen is built from the given pen's colour, dash style and width, so the marker
+            // keeps those even if the caller's pen is changed or disposed.
             m_BlockPen = new Pen(BlockPen.Color);
             m_BlockPen.DashStyle = BlockPen.DashStyle;
+            m_BlockPen.Width = BlockPen.Width;
             m_Start = new Point(Start.X, Start.Y);
             m_End = new Point(End.X, End.Y);
         }

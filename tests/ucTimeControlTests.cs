@@ -121,12 +121,15 @@ namespace Zaltevo.EasyView.Controls.Tests
             TimeSpan aHeld = m_Time.TimeAtMarker;
             m_Time.SetTimeMarker = At(5);
             Assert.Equal(aHeld, m_Time.TimeAtMarker);
-            Host.Mouse(PanelMarker, "OnMouseUp", MouseButtons.Left, 200, 10);
+            // Midnight, at the left edge, is a time like any other.
+            Host.Mouse(PanelMarker, "OnMouseMove", MouseButtons.Left, 0, 10);
+            Host.Mouse(PanelMarker, "OnMouseUp", MouseButtons.Left, 0, 10);
 
-            Assert.Equal(2, m_TimeSet.Count);
+            Assert.Equal(3, m_TimeSet.Count);
             AssertTimeAt(100, m_TimeSet[0]);
             AssertTimeAt(200, m_TimeSet[1]);
-            Assert.Equal(new[] { m_TimeSet[1] }, m_TimeStart);
+            Assert.Equal(TimeSpan.Zero, m_TimeSet[2]);
+            Assert.Equal(new[] { TimeSpan.Zero }, m_TimeStart);
 
             // On a block: its point is taken in the strip's coordinates.
             Control aBlock = Strip.Controls[1];
@@ -134,6 +137,22 @@ namespace Zaltevo.EasyView.Controls.Tests
             Host.Mouse(aBlock, "OnMouseUp", MouseButtons.Left, 10, 5);
             AssertTimeAt(aBlock.Left + 10, m_TimeStart[1]);
             Assert.True(m_Time.WithInTimeBlock);
+        }
+
+        [Fact]
+        public void Leaving_during_a_drag_raises_mouseLeave_and_one_mouseEnter_on_return()
+        {
+            int aLeave = 0, aEnter = 0;
+            m_Time.mouseLeave += delegate { aLeave++; };
+            m_Time.mouseEnter += delegate { aEnter++; };
+            Host.Mouse(PanelMarker, "OnMouseDown", MouseButtons.Left, 100, 10);
+            Host.Mouse(PanelMarker, "OnMouseMove", MouseButtons.Left, 100, m_Form.ClientSize.Height + 50);
+            Assert.Equal(1, aLeave);
+            Assert.Single(m_TimeSet);
+            Host.Mouse(PanelMarker, "OnMouseMove", MouseButtons.Left, 150, 10);
+            Host.Mouse(PanelMarker, "OnMouseMove", MouseButtons.Left, 160, 10);
+            Assert.Equal(1, aEnter);
+            Assert.Equal(3, m_TimeSet.Count);
         }
         #endregion
 
@@ -159,6 +178,29 @@ namespace Zaltevo.EasyView.Controls.Tests
             Host.Mouse(PanelMarker, "OnMouseDown", MouseButtons.Right, 10, 10);
             Assert.False(m_Time.TimeZoom);
             Assert.Equal(m_Day, m_Time.MaxTimeInterval);
+        }
+
+        [Fact]
+        public void Zoom_by_right_click_draws_the_new_zoom_ticks()
+        {
+            m_Time.SetTimeMarker = new TimeSpan(10, 20, 0);
+            // The first of 24 hour ticks; 6 ten-minute ticks have none there.
+            int x = m_Time.Width / 24;
+            Host.Mouse(PanelMarker, "OnMouseDown", MouseButtons.Right, 10, 10);
+            Assert.NotEqual(m_Time.TickColor.ToArgb(), Host.Pixel(PanelMarker, x, 1).ToArgb());
+            Host.Mouse(PanelMarker, "OnMouseDown", MouseButtons.Right, 10, 10);
+            Host.AssertColor(m_Time.TickColor, Host.Pixel(PanelMarker, x, 1));
+        }
+
+        [Fact]
+        public void Zoom_draws_the_marker_on_the_blocks_placed_for_it()
+        {
+            TimeSpan aTime = new TimeSpan(10, 20, 0);
+            m_Time.SetTimeMarker = aTime;
+            m_Time.TimeZoom = true;
+            Host.AssertColor(Color.Red, Host.Pixel(Strip, X(aTime, At(10), At(1)), Strip.Height / 2));
+            Host.Mouse(PanelMarker, "OnMouseDown", MouseButtons.Right, 10, 10);
+            Host.AssertColor(Color.Red, Host.Pixel(Strip, X(aTime, TimeSpan.Zero, m_Day), Strip.Height / 2));
         }
         #endregion
 
@@ -205,8 +247,12 @@ namespace Zaltevo.EasyView.Controls.Tests
             m_Time.SetTimeMarker = aTime;
             int x = X(aTime, TimeSpan.Zero, m_Day);
             Host.AssertColor(Color.Magenta, Host.Pixel(PanelMarker, m_Time.Width / 24, 1));
-            Host.AssertColor(Color.Yellow, Host.Pixel(PanelMarker, x, PanelMarker.Height - 2));
-            Host.AssertColor(Color.Yellow, Host.Pixel(Strip, x, Strip.Height / 2));
+            // As wide on a block as over the panel.
+            for (int dx = -1; dx <= 1; dx++)
+            {
+                Host.AssertColor(Color.Yellow, Host.Pixel(PanelMarker, x + dx, PanelMarker.Height - 2));
+                Host.AssertColor(Color.Yellow, Host.Pixel(Strip, x + dx, Strip.Height / 2));
+            }
             Host.AssertColor(Color.Green, Host.Pixel(Strip.Controls[1], 5, Strip.Height / 2));
         }
         #endregion
