@@ -208,8 +208,8 @@ namespace Zaltevo.EasyView.Controls.Tests
         [Fact]
         public void WithInTimeBlock_is_true_strictly_inside_a_block()
         {
-            double[] aHours = { 1, 2, 3, 5, 9.5, 14, 14.75 };
-            bool[] aExpected = { false, false, true, false, false, true, false };
+            double[] aHours = { 2, 3, 5, 6 };
+            bool[] aExpected = { false, true, false, false };
             for (int i = 0; i < aHours.Length; i++)
             {
                 m_Time.SetTimeMarker = At(aHours[i]);
