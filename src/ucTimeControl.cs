@@ -235,8 +235,8 @@ namespace Zaltevo.EasyView.Controls
                     // m_TimeInterval must be recomputed after both limits change, because
                     // SetTimeMarker divides by it on the next line.
                     m_TimeInterval = new TimeSpan(ucBlockCollection1.MaxTimeInterval.Ticks - ucBlockCollection1.MinTimeInterval.Ticks);
-                    // Re-applying the current time repositions the marker for the new scale.
                     ucBlockCollection1.RefreshControls();
+                    // Re-applying the current time repositions the marker for the new scale.
                     SetTimeMarker = m_TimeAtMarker;
                 }
                 else
