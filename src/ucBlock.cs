@@ -127,15 +127,18 @@ namespace Zaltevo.EasyView.Controls
 					aBrush.SurroundColors = m_Colors;
 	                            
 					//Get a graphics object for the block.
-					this.CreateGraphics().FillRectangle(aBrush, aRectangle);
+					Graphics aGraph = this.CreateGraphics();
+					aGraph.FillRectangle(aBrush, aRectangle);
 					
 					if (m_BlockMarker != null)
 					{
-						this.CreateGraphics().DrawLine(m_BlockMarker.BlockPen, m_BlockMarker.Start, m_BlockMarker.End);
+						aGraph.DrawLine(m_BlockMarker.BlockPen, m_BlockMarker.Start, m_BlockMarker.End);
 					}
 	                                
 					// Finish up.
+					aGraph.Dispose();
 					aBrush.Dispose();
+					aPath.Dispose();
 				}
 				else
 				{
@@ -148,6 +151,7 @@ namespace Zaltevo.EasyView.Controls
 					{
 						aGraph.DrawLine(m_BlockMarker.BlockPen, m_BlockMarker.Start, m_BlockMarker.End);
 					}
+					aGraph.Dispose();
 				}
 			}
 			catch (Exception ex)
