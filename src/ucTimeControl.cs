@@ -97,8 +97,9 @@ namespace Zaltevo.EasyView.Controls
                 // is placed within the current window.
                 TimeSpan tsDuration = new TimeSpan(value.Ticks - ucBlockCollection1.MinTimeInterval.Ticks);
                 // Pixel position is elapsed ticks scaled to the strip width, e.g. 30 minutes into
-                // a one-hour window on a 349 pixel strip gives x = 174.
-                m_XPos = tsDuration.Ticks * ucBlockCollection1.Width / m_TimeInterval.Ticks;
+                // a one-hour window on a 349 pixel strip gives x = 174. An empty range (before
+                // Load it is 00:00 to 00:00) leaves no elapsed ticks, so the marker goes to x = 0.
+                m_XPos = m_TimeInterval.Ticks == 0 ? 0 : tsDuration.Ticks * ucBlockCollection1.Width / m_TimeInterval.Ticks;
 
                 DrawMarker((int)m_XPos, m_TimeAtMarker);
             }

@@ -109,6 +109,13 @@ namespace Zaltevo.EasyView.Controls.Tests
             Assert.Equal(0, Strip.Controls[1].Left);
             Assert.InRange(Strip.Controls[1].Width, Strip.Width * 3 / 4 - 1, Strip.Width * 3 / 4 + 1);
             Assert.Equal(0, Strip.Controls[0].Width);
+
+            // Before Load the range is empty (00:00 to 00:00): midnight is taken at the start.
+            using (ucTimeControl aUnloaded = new ucTimeControl())
+            {
+                aUnloaded.SetTimeMarker = TimeSpan.Zero;
+                Assert.Equal(TimeSpan.Zero, aUnloaded.TimeAtMarker);
+            }
         }
         #endregion
 
