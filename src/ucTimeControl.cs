@@ -380,17 +380,17 @@ namespace Zaltevo.EasyView.Controls
         private void DrawTicks(Graphics Graph)
         {
             Pen pen = new Pen(m_TickColor);
-            int ParaTick = 0; ;
+            int Divisions = 0;
             if (m_TimeZoom)
-                ParaTick = 6;
+                Divisions = 6;
             else
-                ParaTick = 24;
+                Divisions = 24;
 
             // Ticks are drawn between the edges only: 23 marks for the day, one per hour, and 5
             // marks for the hour, one per ten minutes.
-            for (int i = 1; i < ParaTick; i++)
+            for (int i = 1; i < Divisions; i++)
             {
-                int x = i * this.Width / ParaTick;
+                int x = i * this.Width / Divisions;
                 Graph.DrawLine(pen, x, 0, x, 3);
             }
             pen.Dispose();
