@@ -126,7 +126,7 @@ namespace Zaltevo.EasyView.Controls
         }
 
         /// <summary>
-        /// ToolTickColor
+        /// Color of the tick marks
         /// </summary>
         public Color TickColor
         {
